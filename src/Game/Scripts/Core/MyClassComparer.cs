@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Game.Scripts.GridTypes;
+
+namespace Game.Scripts.Core
+{
+    /// <summary>
+    /// Orders grid parts by diagonal, the sum of row and column; parts on the same diagonal compare
+    /// equal, so their relative order is not fixed by this comparer.
+    /// </summary>
+    public class MyClassComparer : IComparer<GridPart>
+    {
+        public int Compare(GridPart cl1, GridPart cl2)
+        {
+            // Example: (2,1) sums to 3 and (0,4) sums to 4, so (2,1) sorts first.
+            if (cl1.row + cl1.column != cl2.row + cl2.column)
+            {
+                return cl1.row + cl1.column < cl2.row + cl2.column ? -1 : 1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+    }
+}

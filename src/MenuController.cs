@@ -1,5 +1,5 @@
+using Core;
 using I2.Loc;
-using Game.Scripts.Constants;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,6 +34,8 @@ public class MenuController : Singleton<GameController>
         }
 
         instance = this;
+
+        EventsController.AddListener<bool>(EventsType.Tutorial, ActivateTutorialState);
     }
 
     private void Start()
@@ -88,6 +90,7 @@ public class MenuController : Singleton<GameController>
     
     public void ActivateTutorialState(bool state)
     {
+        GridBuilder.instance.Tutorial.SetActive(state);
     }
 
     private void PlayButtonClick()

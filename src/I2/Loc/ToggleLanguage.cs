@@ -20,6 +20,7 @@ namespace I2.Loc
                 i = 0;
             else
                 i = (i + 1) % var.Count;
+            LocalizationManager.CurrentLanguage = var[i];
             // Reschedules itself, so this repeats every three seconds.
             Invoke("test", 3);
         }

@@ -1,202 +1,95 @@
-using Game.Scripts.GridTypes;
 using System.Collections.Generic;
+using Game.Scripts.GridTypes;
 using UnityEngine;
 
 namespace Game.Scripts.Core
 {
     /// <summary>
-    /// Fills in runs of UpDown/LeftRight cells and greys out their side neighbours.
+    /// Tints the neighbours of a one-direction part that cannot be activated, and remembers them so
+    /// their colour can be reset later.
     /// </summary>
     public static class OneSideHelper
     {
-        public static void ActivateUpDownLine(GridPart currentPart)
-        {
-            // The run is measured from the line tail to currentPart. A positive value means
-            // currentPart is in a higher row.
-            var lengthToForward = currentPart.row - GameController.instance.line[GameController.instance.line.Count - 1].row;
-
-            if (lengthToForward > 0)
-            {
-                for (int i = 1; i <= lengthToForward; i++)
-                {
-                    var part = GridBuilder.instance.grid[currentPart.row - i, currentPart.column] as GridPartUpDown;
-                    // Side neighbours at column ± 1 are read without bounds checks, so a run
-                    // touching the grid edge would index outside the array.
-                    var leftPart = GridBuilder.instance.grid[currentPart.row - i, currentPart.column - 1] as GridPartUpDown;
-                    var rightPart = GridBuilder.instance.grid[currentPart.row - i, currentPart.column + 1] as GridPartUpDown;
-
-
-                    part.ActivatePart();
-
-                    SetNeighborPart(leftPart, rightPart);
-                }
-
-            }
-            else
-            {
-                for (int i = 1; i >= lengthToForward; i--)
-                {
-                    var part = GridBuilder.instance.grid[currentPart.row - i, currentPart.column] as GridPartUpDown;
-                    var leftPart = GridBuilder.instance.grid[currentPart.row - i, currentPart.column - 1] as GridPartUpDown;
-                    var rightPart = GridBuilder.instance.grid[currentPart.row - i, currentPart.column + 1] as GridPartUpDown;
-
-
-                    part.ActivatePart();
-
-                    SetNeighborPart(leftPart, rightPart);
-                }
-            }
-        }
+        private static GridPart[,] grid => GameController.instance.grid;
+        private static List<GridPart> sidePart = new List<GridPart>();
 
         public static void ActivateLeftRightLine(GridPart currentPart)
         {
-            var lengthToForward = currentPart.column - GameController.instance.line[GameController.instance.line.Count - 1].column;
+            // The last valid row index; it keeps row+1 and row-1 inside the grid at the edges.
+            int sizeY = grid.GetLength(0) - 1;
 
-            if (lengthToForward > 0)
+
+            // A LeftRight part tints the cells above and below it, the directions it cannot reach.
+            if (currentPart.row >= 0 && currentPart.row != sizeY)
             {
-                // Starts at i = 0, so currentPart itself is also activated, unlike the UpDown
-                // loop, which starts at 1.
-                for (int i = 0; i <= lengthToForward; i++)
-                {
-                    var part = GridBuilder.instance.grid[currentPart.row, currentPart.column - i] as GridPartLeftRight;
-                    var leftPart = GridBuilder.instance.grid[currentPart.row - 1, currentPart.column - i] as GridPartLeftRight;
-                    var rightPart = GridBuilder.instance.grid[currentPart.row + 1, currentPart.column - i] as GridPartLeftRight;
-                    part.ActivatePart();
-
-                    SetNeighborPart(leftPart, rightPart);
-                }
-
+                ChangeColorForPart(grid[currentPart.row + 1, currentPart.column]);
             }
-            else
+            if (currentPart.row <= sizeY && currentPart.row != 0)
             {
-                for (int i = 0; i >= lengthToForward; i--)
-                {
-                    var part = GridBuilder.instance.grid[currentPart.row, currentPart.column - i] as GridPartLeftRight;
-                    var leftPart = GridBuilder.instance.grid[currentPart.row - 1, currentPart.column - i] as GridPartLeftRight;
-                    var rightPart = GridBuilder.instance.grid[currentPart.row + 1, currentPart.column - i] as GridPartLeftRight;
-                    part.ActivatePart();
-
-
-                    SetNeighborPart(leftPart, rightPart);
-                }
+                ChangeColorForPart(grid[currentPart.row - 1, currentPart.column]);
             }
         }
 
-        public static void CheckIfWeReturnToOneSidePart(GridPart currentPart)
+        public static void ActivateUpDownLine(GridPart currentPart)
         {
-            if (currentPart.oneSideForAC == null)
-                return;
+            // The last valid column index, so column+1 and column-1 stay in bounds.
+            int sizeX = grid.GetLength(1) - 1;
 
-            ActivateLeftRightLine(currentPart.oneSideForAC as GridPart);
+            if (currentPart.column >= 0 && currentPart.column != sizeX)
+            {
+                ChangeColorForPart(grid[currentPart.row, currentPart.column + 1]);
+            }
+            if (currentPart.column <= sizeX && currentPart.column != 0)
+            {
+                ChangeColorForPart(grid[currentPart.row, currentPart.column - 1]);
+            }
         }
 
-        private static void SetNeighborPart(GridPartLeftRight leftPart, GridPartLeftRight rightPart)
+        private static void ChangeColorForPart(GridPart part)
         {
-            if (leftPart != null)
-                SetColorAndDisable(leftPart.neighborPartList, true, new Color32(172, 172, 172, 255), true);
-            if (rightPart != null)
-                SetColorAndDisable(rightPart.neighborPartList, true, new Color32(172, 172, 172, 255), true);
+            // Already active parts keep their colour and are not recorded for reset.
+            if (part.isActive) return;
+            part.Rectangle.color = GameController.instance.ThemeColor.canNotActivateCurrentPart[
+                GridBuilder.instance.ThemeColorId];
+            // Recorded so SetNormalColorForNeighborPart can undo the tint; a part tinted twice is
+            // added twice.
+            sidePart.Add(part);
         }
 
-        private static void SetNeighborPart(GridPartUpDown leftPart, GridPartUpDown rightPart)
-        {
-            if (leftPart != null)
-                SetColorAndDisable(leftPart.neighborPartList, true, new Color32(172, 172, 172, 255), true);
-            if (rightPart != null)
-                SetColorAndDisable(rightPart.neighborPartList, true, new Color32(172, 172, 172, 255), true);
-        }
-
+        /// <summary>
+        /// Restores the theme colour of every tinted neighbour and empties the list, so it can be
+        /// called again without effect.
+        /// </summary>
         public static void SetNormalColorForNeighborPart()
         {
-            foreach (var item in GridBuilder.instance.grid)
+            if (sidePart.Count == 0) return;
+            foreach (GridPart x in sidePart)
             {
-                var currentPart = item as GridPartLeftRight;
-
-                if (currentPart == null)
-                {
-                    continue;
-                }
-
-                if (currentPart.activationWithoutColor)
-                {
-                    SetColorAndDisable(currentPart.neighborPartList, false, new Color32(128, 128, 128, 255),
-                        false);
-                    // The flag is cleared so the colour is restored only once per marking.
-                    currentPart.activationWithoutColor = false;
-                }
+                x.Rectangle.color = GameController.instance.ThemeColor.partColor[GridBuilder.instance.ThemeColorId];
             }
 
-            foreach (var item in GridBuilder.instance.grid)
-            {
-                var currentPart = item as GridPartUpDown;
 
-                if (currentPart == null)
-                {
-                    continue;
-                }
-
-                if (currentPart.activationWithoutColor)
-                {
-                    SetColorAndDisable(currentPart.neighborPartList, false, new Color32(128, 128, 128, 255),
-                        false);
-                    currentPart.activationWithoutColor = false;
-                }
-            }
+            sidePart.Clear();
         }
 
         /// <summary>
-        /// Recolours only when the line tail passes ChekOneSideNeigbor. setDisable and tag are not
-        /// read.
+        /// A part of any other type clears earlier tints instead of adding new ones.
         /// </summary>
-        private static void SetColorAndDisable(List<GridPart> partList, bool setDisable, Color setColor, bool tag)
+        public static void CheckIfWeReturnToOneSidePart(GridPart part)
         {
-            var pos = GameController.instance.line.Count;
-
-            var neigbor = GameController.instance.line[pos - 1];
-
-            if (ChekOneSideNeigbor(neigbor))
+            if (part.currentType == PartType.UpDown)
             {
-                foreach (var item in partList)
-                {
-                    if (item == null) continue;
-
-                    item.GetComponent<GridPart>().GetComponent<UnityEngine.UI.Image>().color = setColor;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Decides from the tail's side-line direction (0 to 3) and endPos. Other directions return
-        /// false.
-        /// </summary>
-        public static bool ChekOneSideNeigbor(GridPart neigbor)
-        {
-            switch (neigbor.sideLineNumber)
-            {
-                case 0:
-                    if (neigbor.endPos < 5)
-                        return true;
-                    break;
-
-                case 1:
-                    if (neigbor.endPos == 2)
-                        return true;
-                    break;
-
-                case 2:
-                    if (neigbor.endPos == 4)
-                        return true;
-                    break;
-
-                case 3:
-                    if (neigbor.endPos == 1)
-                        return true;
-                    break;
+                ActivateUpDownLine(part);
+                return;
             }
 
-            return false;
+            if (part.currentType == PartType.LeftRight)
+            {
+                ActivateLeftRightLine(part);
+                return;
+            }
+
+            SetNormalColorForNeighborPart();
         }
-
-
     }
 }

@@ -1,111 +1,168 @@
+using System.Threading.Tasks;
 using Game.Scripts.GridTypes;
 using UnityEngine;
+using Object = System.Object;
 
 namespace Game.Scripts.Core
 {
     /// <summary>
-    /// Links each SideLine cell in a run to its neighbours on both sides. Neighbours of other types
-    /// become null after the cast.
+    /// Activates cells one after another outward from a side-line part, stopping at the first cell
+    /// that blocks the line.
     /// </summary>
     public static class SideLineHelper
     {
-        public static void SideLineFromUpToDown(GridPartSideLine currentPart)
+        /// <summary>
+        /// Delay in milliseconds between cells, giving a visible step-by-step spread.
+        /// </summary>
+        private static int waitTimeBeforeActivate = 25;
+        private static GridPart[,] grid => GameController.instance.grid;
+
+        /// <summary>
+        /// async void: callers cannot await the sweep, and cells keep changing after the call
+        /// returns.
+        /// </summary>
+        public static async void SideLineFromUpToDown(GridPartSideLine currentPart)
         {
-            var upperBound = GridBuilder.instance.grid.GetUpperBound(0);
+            GridPartCasual LastPart = null;
 
-            // The run covers the top endPos + 1 rows. For example, with upper bound 5 and endPos
-            // 2, it covers rows 3 to 5.
-            for (var i = upperBound - currentPart.endPos; i <= upperBound; i++)
+            // Starts at the row count and walks down; rows at or past the side-line row are
+            // skipped, so only rows above it in index order run.
+            for (int i = grid.GetLength(0); i >= 0; i--)
             {
-                var currentGridPart = GridBuilder.instance.grid[i, currentPart.column] as GridPartSideLine;
+                if (i >= currentPart.row) continue;
+                if (CheckIfCantActivateBySideLine(i, currentPart.column, false) ||
+                    CheckIfNotTeleportAndNotSideLine(currentPart, i + 1, currentPart.column)) break;
+                await Task.Delay(waitTimeBeforeActivate);
+                LastPart = grid[i, currentPart.column] as GridPartCasual;
+                grid[i, currentPart.column].ActivateBySideLine();
+            }
 
-                if (currentPart.column != 0)
-                {
-                    var leftLine = GridBuilder.instance.grid[i, currentPart.column - 1] as GridPartSideLine;
-                    currentGridPart.grifPartOnLeft = leftLine;
-                    leftLine.grifPartOnRight = currentGridPart;
-                }
+            // Only the last cell that was reached has its side line switched off; it stays null if
+            // the first cell blocked or was not casual.
+            if (LastPart != null)
+            {
+                LastPart?.DeactivateSideLine();
+            }
+        }
+        
+        public static async void SideLineFromLeftToRight(GridPartSideLine currentPart)
+        {
+            GridPartCasual LastPart = null;
 
-                if (currentPart.column != GridBuilder.instance.grid.GetUpperBound(1))
-                {
-                    var rightLine = GridBuilder.instance.grid[i, currentPart.column + 1] as GridPartSideLine;
-                    currentGridPart.grifPartOnRight = rightLine;
-                    rightLine.grifPartOnLeft = currentGridPart;
-                }
+            for (int i = 0; i < grid.GetLength(1); i++)
+            {
+                if (i <= currentPart.column) continue;
+                if (CheckIfCantActivateBySideLine(currentPart.row, i, true) ||
+                    CheckIfNotTeleportAndNotSideLine(currentPart, currentPart.row, i - 1)) break;
+                await Task.Delay(waitTimeBeforeActivate);
+                LastPart = grid[currentPart.row, i] as GridPartCasual;
+                grid[currentPart.row, i].ActivateBySideLine();
+            }
+
+            if (LastPart != null)
+            {
+                LastPart?.DeactivateSideLine();
             }
         }
 
-        public static void SideLineFromLeftToRight(GridPartSideLine currentPart)
+        public static async void SideLineFromDownToUp(GridPartSideLine currentPart)
         {
-            // The run covers columns 0 to endPos. For this horizontal run, "left" means the row
-            // below and "right" the row above.
-            for (var i = 0; i <= currentPart.endPos; i++)
+            GridPartCasual LastPart = null;
+
+            for (int i = 0; i < grid.GetLength(0); i++)
             {
-                var currentGridPart = GridBuilder.instance.grid[currentPart.row, i] as GridPartSideLine;
+                if (i <= currentPart.row) continue;
+                if (CheckIfCantActivateBySideLine(i, currentPart.column, false) ||
+                    CheckIfNotTeleportAndNotSideLine(currentPart, i - 1, currentPart.column)) break;
+                await Task.Delay(waitTimeBeforeActivate);
+                LastPart = grid[i, currentPart.column] as GridPartCasual;
+                grid[i, currentPart.column].ActivateBySideLine();
+            }
 
-                if (currentPart.row != 0)
-                {
-                    var lowerLine = GridBuilder.instance.grid[currentPart.row - 1, i] as GridPartSideLine;
-                    currentGridPart.grifPartOnLeft = lowerLine;
-                    lowerLine.grifPartOnRight = currentGridPart;
-                }
-
-                if (currentPart.row != GridBuilder.instance.grid.GetUpperBound(0))
-                {
-                    var upperLine = GridBuilder.instance.grid[currentPart.row + 1, i] as GridPartSideLine;
-                    currentGridPart.grifPartOnRight = upperLine;
-                    upperLine.grifPartOnLeft = currentGridPart;
-                }
+            if (LastPart != null)
+            {
+                LastPart?.DeactivateSideLine();
             }
         }
 
-        public static void SideLineFromDownToUp(GridPartSideLine currentPart)
+        public static async void SideLineFromRightToLeft(GridPartSideLine currentPart)
         {
-            for (var i = 0; i <= currentPart.endPos; i++)
+            GridPartCasual LastPart = null;
+
+            // Starts at the column count, so index checks rely on the skip for columns at or past
+            // the start column.
+            for (int i = grid.GetLength(1); i >= 0; i--)
             {
-                var currentGridPart = GridBuilder.instance.grid[i, currentPart.column] as GridPartSideLine;
+                if (i >= currentPart.column) continue;
+                if (CheckIfCantActivateBySideLine(currentPart.row, i, true) ||
+                    CheckIfNotTeleportAndNotSideLine(currentPart, currentPart.row, i + 1)) break;
+                await Task.Delay(waitTimeBeforeActivate);
+                LastPart = grid[currentPart.row, i] as GridPartCasual;
+                grid[currentPart.row, i].ActivateBySideLine();
+            }
 
-
-                if (currentPart.column != 0)
-                {
-                    var leftLine = GridBuilder.instance.grid[i, currentPart.column - 1] as GridPartSideLine;
-                    currentGridPart.grifPartOnLeft = leftLine;
-                    leftLine.grifPartOnRight = currentGridPart;
-                }
-
-                if (currentPart.column != GridBuilder.instance.grid.GetUpperBound(1))
-                {
-                    var rightLine = GridBuilder.instance.grid[i, currentPart.column + 1] as GridPartSideLine;
-                    currentGridPart.grifPartOnRight = rightLine;
-                    rightLine.grifPartOnLeft = currentGridPart;
-                }
+            if (LastPart != null)
+            {
+                LastPart?.DeactivateSideLine();
             }
         }
 
-        public static void SideLineFromRightToLeft(GridPartSideLine currentPart)
+        /// <summary>
+        /// True when the cell is a teleport or side line other than the starting part.
+        /// </summary>
+        private static bool CheckIfNotTeleportAndNotSideLine(GridPart currentPart, int row, int column)
         {
-            var arrayUpperBound = GridBuilder.instance.grid.GetUpperBound(1);
+            if (grid[row, column] == currentPart) return false;
+            var state = grid[row, column].currentType;
+            return state == PartType.Teleport || state == PartType.SideLine;
+        }
 
-            // The run covers the last endPos + 1 columns of currentPart's row.
-            for (var i = arrayUpperBound - currentPart.endPos; i <= arrayUpperBound; i++)
+        /// <summary>
+        /// upDown is true for horizontal sweeps: a UpDown part blocks them, and a LeftRight part
+        /// blocks vertical ones.
+        /// </summary>
+        private static bool CheckIfCantActivateBySideLine(int row, int column, bool upDown)
+        {
+            var partState = upDown ? PartType.UpDown : PartType.LeftRight;
+            return grid[row, column].isActive || !grid[row, column].gameObject.active ||
+                   grid[row, column].currentType == partState
+                   || CheckIfLockedPart(grid[row, column])
+                   || CheckIfOppositeSideLine(row, column, upDown);
+        }
+
+        /// <summary>
+        /// Only a LockPart whose lockState is true blocks the line.
+        /// </summary>
+        private static bool CheckIfLockedPart(GridPart currentPart)
+        {
+            if (grid[currentPart.row, currentPart.column].currentType != PartType.LockPart) return false;
+            return (grid[currentPart.row, currentPart.column] as GridPartLock).lockState;
+        }
+
+        /// <summary>
+        /// Side lines numbered 1 or 3 block horizontal sweeps, 0 or 2 block vertical ones.
+        /// </summary>
+        private static bool CheckIfOppositeSideLine(int row, int column, bool upDown)
+        {
+            if (grid[row, column].currentType != PartType.SideLine) return false;
+            if (upDown)
             {
-                var currentGridPart = GridBuilder.instance.grid[currentPart.row, i] as GridPartSideLine;
-
-
-                if (currentPart.row != 0)
+                if (grid[row, column].sideLineNumber == 1 || grid[row, column].sideLineNumber == 3)
                 {
-                    var leftLine = GridBuilder.instance.grid[currentPart.row - 1, i] as GridPartSideLine;
-                    currentGridPart.grifPartOnLeft = leftLine;
-                    leftLine.grifPartOnRight = currentGridPart;
-                }
-
-                if (currentPart.row != GridBuilder.instance.grid.GetUpperBound(0))
-                {
-                    var rightLine = GridBuilder.instance.grid[currentPart.row + 1, i] as GridPartSideLine;
-                    currentGridPart.grifPartOnRight = rightLine;
-                    rightLine.grifPartOnLeft = currentGridPart;
+                    return true;
                 }
             }
+
+            if (!upDown)
+            {
+                if (grid[row, column].sideLineNumber == 2 || grid[row, column].sideLineNumber == 0)
+                {
+                    return true;
+                }
+            }
+
+
+            return false;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Game.Scripts.UI
         
         [SerializeField] private Image _fadeImage;
 
-        public async Task Fade(bool isFade)
+        public async Task Fade(bool isFade = true)
         {
             // While fading in, the image catches clicks so the UI underneath cannot be used.
             _fadeImage.raycastTarget = isFade;

@@ -22,7 +22,7 @@ namespace Game.Scripts.UI
             level = int.Parse(GetComponentInChildren<TextMeshProUGUI>().text);
             button = GetComponent<Button>();
             button.onClick.RemoveAllListeners();
-            button.onClick.AddListener(() => { Core.GridBuilder.instance.LoadLevel(level, 0, false); });
+            button.onClick.AddListener(() => { Core.GridBuilder.instance.LoadLevel(level, level, false); });
             // "Complete" counts finished levels, so the next one is also playable.
             int complete = PlayerPrefs.GetInt("Complete") + 1;
             // Theme colours change every 20 levels, like the backgrounds.

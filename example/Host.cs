@@ -56,12 +56,14 @@ namespace Example
                     Input.SetMouseButton(0, command == "press");
                     break;
                 case "enter":
-                    foreach (var handler in Find(string.Join(" ", args)).GetComponents<IPointerEnterHandler>())
-                        handler.OnPointerEnter(new PointerEventData());
+                    target = Find(string.Join(" ", args));
+                    if (target.activeInHierarchy)
+                        foreach (var handler in target.GetComponents<IPointerEnterHandler>()) handler.OnPointerEnter(new PointerEventData());
                     break;
                 case "exit":
-                    foreach (var handler in Find(string.Join(" ", args)).GetComponents<IPointerExitHandler>())
-                        handler.OnPointerExit(new PointerEventData());
+                    target = Find(string.Join(" ", args));
+                    if (target.activeInHierarchy)
+                        foreach (var handler in target.GetComponents<IPointerExitHandler>()) handler.OnPointerExit(new PointerEventData());
                     break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(args[0], true));

@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<(float time, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        private static readonly FrameContext context = new FrameContext();
+        private static FrameContext context = new FrameContext();
         private static readonly Stopwatch clock = Stopwatch.StartNew();
         private static double lastFrame = -1;
 
@@ -82,7 +82,11 @@ namespace UnityEngine
             pendingStart.Clear();
             pendingDestroy.Clear();
             invokes.Clear();
-            context.Clear();
+            Input.keysDown.Clear();
+            Input.SetMouseButton(0, false);
+            // The old scene's awaits resume on the old context, whose callbacks never run again.
+            context = new FrameContext();
+            Install();
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -189,11 +193,6 @@ namespace UnityEngine
                         Debug.LogError(e);
                     }
                 }
-            }
-
-            internal void Clear()
-            {
-                lock (posted) posted.Clear();
             }
         }
     }

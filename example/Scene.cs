@@ -42,7 +42,6 @@ namespace Example
         public static GameObject Build()
         {
             Engine.UnloadAll();
-            Engine.Install();
             PlayerPrefs.DeleteAll();
             Application.dataPath = Path.Combine(ProjectRoot, "src");
             Localization();

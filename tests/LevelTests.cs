@@ -125,7 +125,7 @@ namespace Game.Tests
             File.Copy(Path.Combine(dataPath, "Resources", "Levels", "Level_9.json"), Path.Combine(dataPath, "Resources", "Levels", "Easy", "Pack", "Level_1.json"));
             Run("call Grid LoadLevel Easy Pack 1 0", "wait 0.3");
             Assert.Equal("Levels/Easy/Pack/Level_1", PlayerPrefs.GetString("LastPlayedLevel"));
-            Assert.Equal(5, GameController.instance.allActiveGridPart.Count - 1);
+            Assert.Equal(6, GameController.instance.allActiveGridPart.Count);
         }
     }
 }

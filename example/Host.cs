@@ -86,8 +86,12 @@ namespace Example
                 case "show":
                     if (args.Length > 0) Show(Find(string.Join(" ", args)).transform, 0);
                     else
+                    {
+                        _output.WriteLine($"Screen {Screen.width}x{Screen.height} {(Screen.fullScreen ? "full screen" : "windowed")}");
                         foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
                             if (go.transform.parent == null) Show(go.transform, 0);
+                    }
+
                     break;
                 case "get":
                     target = FindPrefix(ref args);

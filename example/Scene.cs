@@ -312,6 +312,7 @@ namespace Example
 
         private static void GalleryParts(ArtGallery gallery)
         {
+            gallery.ArtImage.sprite = gallery.ArtLevelMap.Levels[0].Art;
             gallery.RightImageArt = Image("GalleryRight", gallery.transform, null);
             gallery.RightRectArt = (RectTransform)gallery.RightImageArt.transform;
             gallery.RightRectArt.anchoredPosition = new Vector2(1920, 0);

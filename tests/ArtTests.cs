@@ -83,6 +83,7 @@ namespace Game.Tests
         public void GalleryMovesAmongTheOpenArtsAndWraps()
         {
             Run("pref Complete 12", "click Gallery", "wait 0.6");
+            Assert.Equal("Art1", Get<Image>("ArtGalleryImage").sprite.name);
             Assert.Equal("Dot", Get<Image>("Dot3").sprite.name);
             Assert.Equal("DotLocked", Get<Image>("Dot4").sprite.name);
 

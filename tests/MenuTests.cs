@@ -76,6 +76,8 @@ namespace Game.Tests
             Assert.Equal(0.5f, MMPersistentSingleton<MMSoundManager>.Instance.sfxVolume);
             Assert.Equal(0.4f, Music.volume, 3);
             Assert.Equal((1366, 768, false), (Screen.width, Screen.height, Screen.fullScreen));
+            Run("show");
+            Assert.Contains("Screen 1366x768 windowed", Output.ToString());
             Assert.Equal(Get<SettingsButton>("Windowed")._buttonOnColor, Get<Image>("Windowed").color);
             Assert.Equal(360, ((RectTransform)Host.Find("StartFlower").transform).anchoredPosition.x);
             Assert.Equal(56, Get<TextMeshProUGUI>("TitleText").fontSize);

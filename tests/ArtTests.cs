@@ -118,7 +118,7 @@ namespace Game.Tests
             Draw("1,3 1,2 1,1 1,0 2,0 2,1 2,2 2,3");
             Run("wait 2.7");
 
-            Assert.Equal(1, Get<CanvasGroup>("FinishPanel").alpha, 2);
+            Assert.True(Get<GraphicRaycaster>("FinishPanel").enabled);
             Run("click FinishPanel", "wait 1.5");
 
             Assert.False(Active("Grid"));

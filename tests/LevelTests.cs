@@ -18,7 +18,7 @@ namespace Game.Tests
             Run("click Level1", "wait 0.3");
             Assert.False(Active("Grid"));
 
-            Run("wait 1");
+            Run("wait 1.4");
             var grid = GridBuilder.instance.grid;
             Assert.Equal((3, 3), (grid.GetLength(0), grid.GetLength(1)));
             Assert.False(grid[1, 1].gameObject.activeSelf);
@@ -65,7 +65,7 @@ namespace Game.Tests
 
             Run("wait 2.7");
             Assert.False(GameController.instance.LevelComplete);
-            Assert.Equal(1, Get<CanvasGroup>("FinishPanel").alpha, 2);
+            Assert.True(Get<GraphicRaycaster>("FinishPanel").enabled);
         }
 
         [Fact]

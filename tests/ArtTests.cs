@@ -100,6 +100,9 @@ namespace Game.Tests
             Assert.Equal("Art2", Art("click Dot2"));
             Assert.Equal("DotCurrent", Get<Image>("Dot2").sprite.name);
             Assert.Equal("Art2", Art("click Dot5"));
+            Run("key D", "click Dot1", "wait 0.5");
+            Assert.Equal("Art3", Get<Image>("ArtGalleryImage").sprite.name);
+            Assert.Equal("DotCurrent", Get<Image>("Dot3").sprite.name);
 
             Run("key H", "wait 0.1");
             Assert.False(Active("ArtGalleryButtons"));

@@ -86,6 +86,7 @@ namespace Game.Tests
             Assert.Equal((1024, 576, true), (Screen.width, Screen.height, Screen.fullScreen));
 
             Run("click CloseSettings", "wait 1");
+            Assert.Equal(("OptionClick", 0.5f), (Sounds.oneShots.Last().clip.name, Sounds.oneShots.Last().volume));
             Assert.Equal(0, Get<CanvasGroup>("SettingsPanel").alpha);
             Assert.False(Get<CanvasGroup>("SettingsPanel").blocksRaycasts);
         }

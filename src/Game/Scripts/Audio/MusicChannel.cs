@@ -29,9 +29,10 @@ namespace Game.Scripts.Audio
         {
             if (_source != null)
             {
-                // Stores the clip gain times the slider value as the channel volume, which the
-                // setter applies to the source.
-                Volume = currenClipData.Volume * volume;
+                // Stores the slider value as the channel volume; the source plays it times the clip
+                // gain, as Play does.
+                Volume = volume;
+                _source.volume = currenClipData.Volume * volume;
             }
         }
 

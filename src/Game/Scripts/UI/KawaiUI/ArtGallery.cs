@@ -42,8 +42,6 @@ namespace Game.Scripts.UI.KawaiUI
         {
             for (int i = 0; i < DownButtons.Count; i++)
             {
-                // Each opened dot gets another listener every time the gallery is shown or
-                // enabled.
                 DownButtons[i].Initialize(i,OpenCurrentLevelImage);
             }
 
@@ -74,6 +72,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         private void OpenCurrentLevelImage(int lvl)
         {
+            if (!_canMoveArt) return;
             // The index is moved one step back or forward first, so the single step in the move
             // method lands on lvl.
             if (lvl > CurrentLevel)

@@ -26,6 +26,7 @@ namespace Game.Scripts.UI.KawaiUI
                 IsOpened = false;
                 return;
             }
+            Btn.onClick.RemoveAllListeners();
             Btn.onClick.AddListener(()=>action.Invoke(lvl));
             Img.sprite = Ellipse;
             IsOpened = true;

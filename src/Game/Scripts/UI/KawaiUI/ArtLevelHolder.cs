@@ -55,6 +55,7 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         private void CloseButtonClick()
         {
+            if (!_canScalePopup) return;
             Singleton<FadeEffect>.instance.HalfFade(false);
             Hide(false);
         }

@@ -40,6 +40,7 @@ namespace Game.Scripts.UI.KawaiUI
                 {
                     // Copies the loop index so each listener keeps its own level number.
                     var temp = i;
+                    MapLevels[i]._btn.onClick.RemoveAllListeners();
                     MapLevels[i]._btn.onClick.AddListener(() => LevelButtonClick(temp));
                     MapLevels[i].SetArt(Levels[i]);
                 }

@@ -36,6 +36,7 @@ namespace Game.Scripts.UI.KawaiUI
                 await Task.Yield();
             }
 
+            CanvasGroup.alpha = 1;
             // Clicks are only accepted after the fade in, so the panel cannot be dismissed while
             // still invisible.
             GraphicRaycaster.enabled = true;

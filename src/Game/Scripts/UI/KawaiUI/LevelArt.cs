@@ -23,6 +23,11 @@ namespace Game.Scripts.UI.KawaiUI
         protected bool IsImageShowed = false;
         protected int CurrentLevel;
 
+        /// <summary>
+        /// Keys wait while a slide runs, so two slides never move the art at once.
+        /// </summary>
+        private bool _isMoving;
+
         public GameObject ButtonHolder;
         public Button HideInvisibleButton;
 
@@ -34,7 +39,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         public virtual void Update()
         {
-            if (!IsImageShowed) return;
+            if (!IsImageShowed || _isMoving) return;
 
             if (Input.GetKeyDown(KeyCode.H))
                 HideButtons();
@@ -65,6 +70,7 @@ namespace Game.Scripts.UI.KawaiUI
             await MoveEffect(UpPos, DownPos);
             // Buttons appear only after the slide ends.
             ButtonHolder.SetActive(true);
+            HideInvisibleButton.gameObject.SetActive(false);
         }
 
         public virtual async void HideImage()
@@ -73,14 +79,15 @@ namespace Game.Scripts.UI.KawaiUI
             ImgClickBlocker.raycastTarget = false;
             ButtonHolder.SetActive(false);
             await MoveEffect(DownPos, UpPos);
-            // The flag is cleared only after the slide out, so Update keeps taking keys during the
-            // animation.
+            // The flag is cleared only after the slide out; Update takes no keys while a slide
+            // runs.
             IsImageShowed = false;
             gameObject.SetActive(false);
         }
 
         protected async Task MoveEffect(Vector2 start, Vector2 end)
         {
+            _isMoving = true;
             float timer = 0;
             float duration = .4f;
             while (timer <= duration)
@@ -107,6 +114,7 @@ namespace Game.Scripts.UI.KawaiUI
             {
                 GifRect.anchoredPosition = end;
             }
+            _isMoving = false;
         }
     }
 }

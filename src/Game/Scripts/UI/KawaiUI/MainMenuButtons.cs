@@ -121,9 +121,9 @@ namespace Game.Scripts.UI.KawaiUI
                 await Task.Yield();
             }
 
-            // Only the first image gets its final colour set here; the second keeps the last
-            // lerped value.
+            // Both images get their exact final colour, since the last lerp step may stop short.
             NearButtonImg.color = targetNearButtonImgColor;
+            NearButtonImg2.color = targetNearButtonImgColor;
         }
     }
 }

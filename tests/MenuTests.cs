@@ -73,7 +73,7 @@ namespace Game.Tests
             Assert.Equal(1, Get<CanvasGroup>("SettingsPanel").alpha);
 
             Run("set SoundVolume 0.5", "set MusicVolume 0.4", "set ScreenSize 2", "click Windowed", "set Language 1");
-            Assert.Equal(0.5f, MMPersistentSingleton<MMSoundManager>.Instance.sfxVolume);
+            Assert.Equal(0.5f, MMSoundManager.Instance.sfxVolume);
             Assert.Equal(0.4f, Music.volume, 3);
             Assert.Equal((1366, 768, false), (Screen.width, Screen.height, Screen.fullScreen));
             Run("show");
@@ -96,7 +96,7 @@ namespace Game.Tests
         {
             Run("click Settings", "wait 1", "click MuteSound");
             Assert.True(Sounds.mute);
-            Assert.Equal(0, MMPersistentSingleton<MMSoundManager>.Instance.sfxVolume);
+            Assert.Equal(0, MMSoundManager.Instance.sfxVolume);
             Assert.False(Music.mute);
 
             Run("click MuteMusic");

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Game.Scripts.Audio;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilites;
 using I2.Loc;
 using Game.Scripts.Core;
 using TMPro;
@@ -56,7 +55,7 @@ namespace Game.Scripts.UI.KawaiUI
         private void CloseButtonClick()
         {
             if (!_canScalePopup) return;
-            Singleton<FadeEffect>.instance.HalfFade(false);
+            FadeEffect.instance.HalfFade(false);
             Hide(false);
         }
 
@@ -117,8 +116,8 @@ namespace Game.Scripts.UI.KawaiUI
             if (!_canScalePopup) return;
 
             _canScalePopup = false;
-            Singleton<AudioManager>.instance.Play(Sound.OpenLevelHolderClick);
-            Singleton<FadeEffect>.instance.HalfFade(true);
+            AudioManager.instance.Play(Sound.OpenLevelHolderClick);
+            FadeEffect.instance.HalfFade(true);
 
             CanvasGroup.interactable = true;
             CanvasGroup.blocksRaycasts = true;
@@ -140,7 +139,7 @@ namespace Game.Scripts.UI.KawaiUI
             if (!_canScalePopup) return;
 
             _canScalePopup = false;
-            Singleton<AudioManager>.instance.Play(Sound.OpenLevelHolderClick);
+            AudioManager.instance.Play(Sound.OpenLevelHolderClick);
 
             CanvasGroup.interactable = false;
             CanvasGroup.blocksRaycasts = false;

@@ -2,7 +2,6 @@ using Game.Scripts.Audio;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilites;
 
 namespace Game.Scripts.UI.KawaiUI
 {
@@ -64,7 +63,7 @@ namespace Game.Scripts.UI.KawaiUI
             if (IsImageShowed) return;
 
             gameObject.SetActive(true);
-            Singleton<AudioManager>.instance.Play(Sound.GalleryClick);
+            AudioManager.instance.Play(Sound.GalleryClick);
             IsImageShowed = true;
             ImgClickBlocker.raycastTarget = true;
             await MoveEffect(UpPos, DownPos);
@@ -75,7 +74,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         public virtual async void HideImage()
         {
-            Singleton<AudioManager>.instance.Play(Sound.GalleryClick);
+            AudioManager.instance.Play(Sound.GalleryClick);
             ImgClickBlocker.raycastTarget = false;
             ButtonHolder.SetActive(false);
             await MoveEffect(DownPos, UpPos);

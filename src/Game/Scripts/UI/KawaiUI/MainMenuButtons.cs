@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Utilites;
 
 namespace Game.Scripts.UI.KawaiUI
 {
@@ -59,7 +58,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         public async void VisualActivateButton()
         {
-            Singleton<AudioManager>.instance.Play(Sound.MenuPointerEnter);
+            AudioManager.instance.Play(Sound.MenuPointerEnter);
             VisualMove(true);
             // Side images start lighting after half the text animation, 0.1s with the default 0.2.
             await Task.Delay(TimeSpan.FromSeconds(_speedKoef / 2));

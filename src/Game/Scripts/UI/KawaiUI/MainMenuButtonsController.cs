@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utilites;
 using Game.Scripts.Audio;
 
 namespace Game.Scripts.UI.KawaiUI
@@ -24,11 +23,11 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         public async void StartButton()
         {
-            Singleton<AudioManager>.instance.Play(Sound.StartClick);
-            await Singleton<FadeEffect>.instance.Fade(true);
+            AudioManager.instance.Play(Sound.StartClick);
+            await FadeEffect.instance.Fade(true);
 
             MenuController.OpenMap();
-            Singleton<FadeEffect>.instance.Fade(false);
+            FadeEffect.instance.Fade(false);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Utilites;
 using Game.Scripts.Audio;
 using I2.Loc;
 using TMPro;
@@ -48,7 +47,7 @@ namespace Game.Scripts.UI.KawaiUI
             if (!_canScalePopup) return;
 
             _canScalePopup = false;
-            Singleton<FadeEffect>.instance.HalfFade(isShowing);
+            FadeEffect.instance.HalfFade(isShowing);
             // Input is switched first, so a hiding panel stops taking clicks at the start of its
             // fade.
             CanvasGroup.interactable = isShowing;
@@ -71,7 +70,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         private void VisualScaleEffect(bool isShowing)
         {
-            Singleton<AudioManager>.instance.Play(Game.Scripts.Audio.Sound.OptionClick);
+            AudioManager.instance.Play(Game.Scripts.Audio.Sound.OptionClick);
             if (isShowing)
             {
                 ShowScale();
@@ -167,7 +166,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         public void ChangeMusicVolume()
         {
-            Singleton<AudioManager>.instance.SetMusicVolume(Music.value);
+            AudioManager.instance.SetMusicVolume(Music.value);
         }
 
         /// <summary>
@@ -176,8 +175,8 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         public void ChangeSoundVolume()
         {
-            Singleton<AudioManager>.instance.SetSoundVolume(Sound.value);
-            MMPersistentSingleton<MMSoundManager>.Instance.SetVolumeSfx(Sound.value);
+            AudioManager.instance.SetSoundVolume(Sound.value);
+            MMSoundManager.Instance.SetVolumeSfx(Sound.value);
         }
     }
 }

@@ -96,7 +96,7 @@ public class MenuController : Singleton<GameController>
     private void PlayButtonClick()
     {
         ActivateGrid();
-        GridBuilder.instance.LoadLevel(PlayerPrefs.GetInt("LastPlayedLevel"));
+        GridBuilder.instance.LoadLevel(PlayerPrefs.GetInt(Constant.lastPlayedLevel));
     }
 
     private bool canReload = true;

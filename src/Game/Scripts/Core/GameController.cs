@@ -359,9 +359,9 @@ namespace Game.Scripts.Core
             // finished.
             PlayerPrefs.SetInt(GridBuilder.instance.currentLevelToSave.ToString(), 1);
 
-            if (GridBuilder.instance.currentLevelToSave > PlayerPrefs.GetInt("Complete"))
+            if (GridBuilder.instance.currentLevelToSave > PlayerPrefs.GetInt(Constant.complete))
             {
-                PlayerPrefs.SetInt("Complete", GridBuilder.instance.currentLevelToSave);
+                PlayerPrefs.SetInt(Constant.complete, GridBuilder.instance.currentLevelToSave);
             }
 
 

@@ -315,8 +315,8 @@ namespace Game.Scripts.Core
 
             string makePath = $"Levels/Level_{levelToPlay}";
 
-            PlayerPrefs.SetString("LastPlayedLevel", makePath);
-            PlayerPrefs.SetInt("LastPlayedLevel", levelToSave);
+            PlayerPrefs.SetString(Constant.lastPlayedLevel, makePath);
+            PlayerPrefs.SetInt(Constant.lastPlayedLevel, levelToSave);
 
             var lvl = new SaveLevel();
 
@@ -346,7 +346,7 @@ namespace Game.Scripts.Core
         {
             string makePath = "Levels/" + dificultyPath1 + "/" + levelPath1 + $"/Level_{levelNumber}";
 
-            PlayerPrefs.SetString("LastPlayedLevel", makePath);
+            PlayerPrefs.SetString(Constant.lastPlayedLevel, makePath);
 
             var lvl = new SaveLevel();
 
@@ -389,7 +389,7 @@ namespace Game.Scripts.Core
         {
             // With no stored "Hints" value, the count defaults to 3. No hint is shown when the
             // count is 0 or below.
-            if (PlayerPrefs.GetInt("Hints", 3) > 0)
+            if (PlayerPrefs.GetInt(Constant.hints, 3) > 0)
             {
                 var ta = (Resources.Load($"Passing/Passing_{currentLevel}") as TextAsset);
                 var json = ta.text;

@@ -24,7 +24,7 @@ namespace Game.Scripts.UI
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(() => { Core.GridBuilder.instance.LoadLevel(level, level, false); });
             // "Complete" counts finished levels, so the next one is also playable.
-            int complete = PlayerPrefs.GetInt("Complete") + 1;
+            int complete = PlayerPrefs.GetInt(Constant.complete) + 1;
             // Theme colours change every 20 levels, like the backgrounds.
             rectangle.color = Core.GameController.instance.ThemeColor.partColor[(level - 1) / 20];
 

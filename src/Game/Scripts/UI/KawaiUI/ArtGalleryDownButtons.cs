@@ -20,7 +20,7 @@ namespace Game.Scripts.UI.KawaiUI
         public void Initialize(int lvl,Action<int> action)
         {
             // Four completed levels per piece: piece 0 needs 4, piece 2 needs 12.
-            if (PlayerPrefs.GetInt("Complete") < (lvl+1) * 4)
+            if (PlayerPrefs.GetInt(Constant.complete) < (lvl+1) * 4)
             {
                 Img.sprite = LockIcon;
                 IsOpened = false;

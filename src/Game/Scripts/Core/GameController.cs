@@ -207,29 +207,28 @@ namespace Game.Scripts.Core
         {
             if (line.Count < 2) return;
 
-            // Despite the names, previousPart is the new tail and nextPart is the cell before it.
-            // The segment is rotated to point back toward its predecessor.
-            var previousPart = line[line.Count - 1];
-            var nextPart = line[line.Count - 2];
+            // The new tail's segment is rotated to point back toward the cell before it.
+            var lastPart = line[line.Count - 1];
+            var previousPart = line[line.Count - 2];
 
-            if (previousPart.row > nextPart.row)
+            if (lastPart.row > previousPart.row)
             {
 
-                previousPart.RotateLineImage(Rotate.Down);
+                lastPart.RotateLineImage(Rotate.Down);
             }
-            else if (previousPart.row < nextPart.row)
+            else if (lastPart.row < previousPart.row)
             {
-                previousPart.RotateLineImage(Rotate.Up);
+                lastPart.RotateLineImage(Rotate.Up);
             }
 
-            if (previousPart.column > nextPart.column)
+            if (lastPart.column > previousPart.column)
             {
-                previousPart.RotateLineImage(Rotate.Left);
+                lastPart.RotateLineImage(Rotate.Left);
 
             }
-            else if (previousPart.column < nextPart.column)
+            else if (lastPart.column < previousPart.column)
             {
-                previousPart.RotateLineImage(Rotate.Right);
+                lastPart.RotateLineImage(Rotate.Right);
             }
         }
 
@@ -289,11 +288,12 @@ namespace Game.Scripts.Core
 
             var lightMissCounter = 0;
 
-            // lightMissCounter is always 0 at this point, so tmp depends only on _lightUsedCount.
-            var tmp = _lightUsedCount * 4 + lightMissCounter;
+            // lightMissCounter is always 0 at this point, so stepCount depends only on
+            // _lightUsedCount.
+            var stepCount = _lightUsedCount * 4 + lightMissCounter;
 
 
-            for (int i = 0; i < tmp; i++)
+            for (int i = 0; i < stepCount; i++)
             {
                 if (i >= row.Length)
                 {

@@ -107,16 +107,16 @@ namespace Game.Scripts.Core
             // order, ending with the highest row and column.
             grid = new GridPart[lvl.allRow[lvl.allRow.Length - 1] + 1, lvl.allColumn[lvl.allColumn.Length - 1] + 1];
 
-            var allint = 0;
+            var flatIndex = 0;
 
 
             // The foreach only counts iterations. A multidimensional array is enumerated
-            // row-major, so allint walks the saved entries one per cell.
+            // row-major, so flatIndex walks the saved entries one per cell.
             foreach (var part in grid)
             {
                 GameObject gridPart;
 
-                switch (lvl.allState[allint])
+                switch (lvl.allState[flatIndex])
                 {
                     case PartType.Casual:
                         gridPart = Instantiate(gridPartCasual, Vector3.zero, Quaternion.identity);
@@ -158,21 +158,21 @@ namespace Game.Scripts.Core
 
 
                 (gridPart.transform as RectTransform).anchoredPosition =
-                    new Vector2(lvl.allColumn[allint] * gridPart.GetComponent<RectTransform>().sizeDelta.x,
-                        lvl.allRow[allint] * gridPart.GetComponent<RectTransform>().sizeDelta.x);
-                grid[lvl.allRow[allint], lvl.allColumn[allint]] = gridPart.GetComponent<GridPart>();
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].row = lvl.allRow[allint];
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].column = lvl.allColumn[allint];
+                    new Vector2(lvl.allColumn[flatIndex] * gridPart.GetComponent<RectTransform>().sizeDelta.x,
+                        lvl.allRow[flatIndex] * gridPart.GetComponent<RectTransform>().sizeDelta.x);
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]] = gridPart.GetComponent<GridPart>();
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].row = lvl.allRow[flatIndex];
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].column = lvl.allColumn[flatIndex];
                 // Inactive cells remain in the grid but are left out of allActiveGridPart by
                 // SetGrid.
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].gameObject.SetActive(lvl.isActive[allint]);
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].currentType = lvl.allState[allint];
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].startPos = lvl.startPos[allint];
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].endPos = lvl.endPos[allint];
-                grid[lvl.allRow[allint], lvl.allColumn[allint]].sideLineNumber = lvl.sideLineNumber[allint];
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].gameObject.SetActive(lvl.isActive[flatIndex]);
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].currentType = lvl.allState[flatIndex];
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].startPos = lvl.startPos[flatIndex];
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].endPos = lvl.endPos[flatIndex];
+                grid[lvl.allRow[flatIndex], lvl.allColumn[flatIndex]].sideLineNumber = lvl.sideLineNumber[flatIndex];
 
-                gridPart.name = "Row " + lvl.allRow[allint] + " Column " + lvl.allColumn[allint];
-                allint++;
+                gridPart.name = "Row " + lvl.allRow[flatIndex] + " Column " + lvl.allColumn[flatIndex];
+                flatIndex++;
             }
 
             SetGridCenter();
@@ -194,7 +194,7 @@ namespace Game.Scripts.Core
                 list.Add(c);
             }
 
-            list.Sort(new MyClassComparer());
+            list.Sort(new GridPartDiagonalComparer());
 
             var t = 0f;
 
@@ -342,9 +342,9 @@ namespace Game.Scripts.Core
             }
         }
 
-        public void LoadLevel(string dificultyPath1, string levelPath1, string levelNumber, string color)
+        public void LoadLevel(string difficultyPath, string levelPath, string levelNumber, string color)
         {
-            string makePath = "Levels/" + dificultyPath1 + "/" + levelPath1 + $"/Level_{levelNumber}";
+            string makePath = "Levels/" + difficultyPath + "/" + levelPath + $"/Level_{levelNumber}";
 
             PlayerPrefs.SetString(Constant.lastPlayedLevel, makePath);
 

@@ -121,10 +121,9 @@ namespace Game.Scripts.GridTypes
         }
 
         /// <summary>
-        /// Despite its name, this counts the dots that are still enabled. A result of 0 means every
-        /// side has been used.
+        /// A result of 0 means every side has been used.
         /// </summary>
-        private int DeactivatedDotsCount()
+        private int EnabledDotsCount()
         {
             var count = 0;
 
@@ -203,7 +202,7 @@ namespace Game.Scripts.GridTypes
             }
 
             // The second line is dropped once no dot remains visible.
-            if (transform.childCount > 4 && DeactivatedDotsCount() == 0)
+            if (transform.childCount > 4 && EnabledDotsCount() == 0)
             {
                 secondLine = transform.GetChild(4).gameObject;
                 LevelCompleteVisual.instance.RemovePart(secondLine.GetComponent<Image>());

@@ -7,14 +7,14 @@ namespace Game.Scripts.Core
     /// Orders grid parts by diagonal, the sum of row and column; parts on the same diagonal compare
     /// equal, so their relative order is not fixed by this comparer.
     /// </summary>
-    public class MyClassComparer : IComparer<GridPart>
+    public class GridPartDiagonalComparer : IComparer<GridPart>
     {
-        public int Compare(GridPart cl1, GridPart cl2)
+        public int Compare(GridPart first, GridPart second)
         {
             // Example: (2,1) sums to 3 and (0,4) sums to 4, so (2,1) sorts first.
-            if (cl1.row + cl1.column != cl2.row + cl2.column)
+            if (first.row + first.column != second.row + second.column)
             {
-                return cl1.row + cl1.column < cl2.row + cl2.column ? -1 : 1;
+                return first.row + first.column < second.row + second.column ? -1 : 1;
             }
             else
             {

@@ -60,10 +60,7 @@ namespace Game.Scripts.Core
 
         public void SetGrid(GridPart[,] setGrid)
         {
-            grid = new GridPart[setGrid.GetLength(0), setGrid.GetLength(1)];
-
-            // The array allocated just above is discarded here. The stored grid is the caller's
-            // array, not a copy.
+            // The stored grid is the caller's array, not a copy.
             grid = setGrid;
 
             foreach (var item in grid)

@@ -75,7 +75,7 @@ namespace Game.Scripts.Core
             {
                 for (int j = 0; j < column; j++)
                 {
-                    var gridPart = Instantiate(gridPartForBuild, new Vector3(0, 0, 0), Quaternion.identity);
+                    var gridPart = Instantiate(gridPartForBuild, Vector3.zero, Quaternion.identity);
 
                     // Cells start at scale zero so VisualBuild can animate them in.
                     gridPart.transform.localScale = Vector3.zero;
@@ -300,7 +300,7 @@ namespace Game.Scripts.Core
 
             currentLevelToSave = levelToSave;
 
-            EventsController.Broadcast(EventsType.Tutorial, currentLevel == 1 ? true : false);
+            EventsController.Broadcast(EventsType.Tutorial, currentLevel == 1);
 
             // Level 102 wraps around to level 1.
             if (currentLevel == 102)
@@ -318,18 +318,16 @@ namespace Game.Scripts.Core
             PlayerPrefs.SetString(Constant.lastPlayedLevel, makePath);
             PlayerPrefs.SetInt(Constant.lastPlayedLevel, levelToSave);
 
-            var lvl = new SaveLevel();
-
             // Resources.Load returns null for a missing file, so ta.text would then throw.
             TextAsset ta = (Resources.Load(makePath) as TextAsset);
 
             string json = ta.text;
-            lvl = JsonUtility.FromJson<SaveLevel>(json);
+            var lvl = JsonUtility.FromJson<SaveLevel>(json);
 
             LoadGrid(lvl);
 
             // Level 101 gets a fixed grid offset that replaces the centring.
-            LoadLastLevel(currentLevel == 101 ? true : false);
+            LoadLastLevel(currentLevel == 101);
         }
 
 
@@ -348,12 +346,10 @@ namespace Game.Scripts.Core
 
             PlayerPrefs.SetString(Constant.lastPlayedLevel, makePath);
 
-            var lvl = new SaveLevel();
-
             TextAsset ta = (Resources.Load(makePath) as TextAsset);
 
             string json = ta.text;
-            lvl = JsonUtility.FromJson<SaveLevel>(json);
+            var lvl = JsonUtility.FromJson<SaveLevel>(json);
 
             LoadGrid(lvl);
         }
@@ -394,9 +390,7 @@ namespace Game.Scripts.Core
                 var ta = (Resources.Load($"Passing/Passing_{currentLevel}") as TextAsset);
                 var json = ta.text;
 
-                var lvl = new SavePassing();
-
-                lvl = JsonUtility.FromJson<SavePassing>(json);
+                var lvl = JsonUtility.FromJson<SavePassing>(json);
 
                 GameController.instance.LightCompletePass(lvl.row, lvl.column);
             }

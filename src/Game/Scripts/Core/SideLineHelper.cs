@@ -41,7 +41,7 @@ namespace Game.Scripts.Core
             // the first cell blocked or was not casual.
             if (LastPart != null)
             {
-                LastPart?.DeactivateSideLine();
+                LastPart.DeactivateSideLine();
             }
         }
         
@@ -61,7 +61,7 @@ namespace Game.Scripts.Core
 
             if (LastPart != null)
             {
-                LastPart?.DeactivateSideLine();
+                LastPart.DeactivateSideLine();
             }
         }
 
@@ -81,7 +81,7 @@ namespace Game.Scripts.Core
 
             if (LastPart != null)
             {
-                LastPart?.DeactivateSideLine();
+                LastPart.DeactivateSideLine();
             }
         }
 
@@ -103,7 +103,7 @@ namespace Game.Scripts.Core
 
             if (LastPart != null)
             {
-                LastPart?.DeactivateSideLine();
+                LastPart.DeactivateSideLine();
             }
         }
 

@@ -25,7 +25,7 @@ namespace Game.Scripts.UI
             
             float timer = 0;
             // Fading in takes twice as long as fading out.
-            float duration = isFade ? 0.6666667f : 0.33333334f;
+            float duration = isFade ? 2f / 3f : 1f / 3f;
             Color startCol = isFade ? Color.clear : _blur;
             Color endCol = isFade ? _blur : Color.clear;
 
@@ -44,7 +44,7 @@ namespace Game.Scripts.UI
             _fadeImage.raycastTarget = isFade;
             
             float timer = 0;
-            float duration =  0.6666667f;
+            float duration = 2f / 3f;
             // Dividing the colour also halves its alpha.
             Color startCol = isFade ? Color.clear : _blur /2;
             Color endCol = isFade ? _blur /2  : Color.clear;
@@ -62,7 +62,7 @@ namespace Game.Scripts.UI
             _fadeImage.raycastTarget = isFade;
             
             float timer = 0;
-            float duration = 0.33333334f;
+            float duration = 1f / 3f;
             Color startCol = isFade ? Color.clear : _finishBlur;
             Color endCol = isFade ? _finishBlur : Color.clear;
 

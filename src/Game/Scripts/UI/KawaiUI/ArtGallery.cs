@@ -23,7 +23,7 @@ namespace Game.Scripts.UI.KawaiUI
         /// Off-screen slots one 1920-wide screen to each side.
         /// </summary>
         private Vector2 _leftPos = new Vector2(-1920f, 0);
-        private Vector2 _centerPos = new Vector2(0f, 0);
+        private Vector2 _centerPos = Vector2.zero;
         private Vector2 _rightPos = new Vector2(1920f, 0);
 
         #endregion

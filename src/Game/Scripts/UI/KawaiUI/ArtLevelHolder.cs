@@ -122,7 +122,7 @@ namespace Game.Scripts.UI.KawaiUI
             CanvasGroup.interactable = true;
             CanvasGroup.blocksRaycasts = true;
             VisualScaleEffect(true);
-            await ShowHideEffect(true, .6666667f);
+            await ShowHideEffect(true, 2f / 3f);
 
             // Sorting override is only restored after the fade finishes, so the popup stays on top
             // once fully shown.
@@ -152,7 +152,7 @@ namespace Game.Scripts.UI.KawaiUI
                 VisualScaleEffect(false);
             }
             // Hiding uses half of the show duration, about 0.33s against 0.67s.
-            await ShowHideEffect(false, .33333334f);
+            await ShowHideEffect(false, 1f / 3f);
 
             Canvas.overrideSorting = true;
             _canScalePopup = true;
@@ -194,7 +194,7 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         private async void ShowScale()
         {
-            float duration = .6666667f;
+            float duration = 2f / 3f;
 
             Vector3 start = Vector3.one * 1.3f;
             Vector3 middle = Vector3.one * 0.98f;
@@ -210,7 +210,7 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         private async void HideScale()
         {
-            float duration = .6666667f;
+            float duration = 2f / 3f;
 
             Vector3 start = Vector3.one;
             Vector3 end = Vector3.one * 2;

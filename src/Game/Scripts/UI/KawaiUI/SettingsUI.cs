@@ -57,7 +57,7 @@ namespace Game.Scripts.UI.KawaiUI
             float end = !isShowing ? 0 : 1;
             float timer = 0;
             // Showing takes about 0.67s and hiding about 0.33s.
-            float duration = isShowing ? .6666667f : .33333334f;
+            float duration = isShowing ? 2f / 3f : 1f / 3f;
 
             VisualScaleEffect(isShowing);
             while (timer <= duration)
@@ -86,7 +86,7 @@ namespace Game.Scripts.UI.KawaiUI
         /// </summary>
         private async void ShowScale()
         {
-            float duration = .6666667f;
+            float duration = 2f / 3f;
 
             Vector3 start = Vector3.one * .5f;
             Vector3 middle = Vector3.one * 1.02f;
@@ -101,7 +101,7 @@ namespace Game.Scripts.UI.KawaiUI
 
         private async void HideScale()
         {
-            float duration = .6666667f;
+            float duration = 2f / 3f;
 
             Vector3 start = Vector3.one;
             Vector3 end = Vector3.one * .5f;

@@ -24,8 +24,8 @@ namespace Audio
         public float Volume
         {
             get { return _volume; }
-            // Writing Volume also sets the source volume at once.
-            set { _volume = value; _source.volume = _volume; }
+            // Only stored: each channel applies it with the clip's gain when it plays.
+            set { _volume = value; }
         }
     }
 }

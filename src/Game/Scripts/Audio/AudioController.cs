@@ -134,7 +134,6 @@ namespace Game.Scripts.Audio
         {
             // Later one-shots use this value; sounds already playing keep their volume.
             _soundChannel.Volume = volume;
-            _soundChannel.VolumeRaw = 1;
         }
     }
 }
